@@ -62,8 +62,8 @@ namespace MenedżerDokumentów {
         private async void OdświeżPanel(ListView panel, ComboBox cb) {
             var folders = GetFolders();
             var activeFolder = folders[cb.SelectedIndex];
-            panel.Items.Clear();
             var items = (await activeFolder.GetItemsAsync());
+            panel.Items.Clear();
             foreach (var item in items) {
                 if(item is StorageFolder) {
                     // Brackets mark folders so they can be told apart from files.
@@ -92,24 +92,28 @@ namespace MenedżerDokumentów {
             var lewaNazwa    = LewyNazwa.Text;
             var prawaNazwa   = PrawyNazwa.Text;
 
-            if (lewaNazwa != "") {
-                if(utworzKatalog) {
-                    await sourceFolder.CreateFolderAsync(lewaNazwa);
-                } else {
-                    await sourceFolder.CreateFileAsync(lewaNazwa);
+            try {
+                if (lewaNazwa != "") {
+                    if(utworzKatalog) {
+                        await sourceFolder.CreateFolderAsync(lewaNazwa);
+                    } else {
+                        await sourceFolder.CreateFileAsync(lewaNazwa);
+                    }
+                    // The box is cleared only after creation succeeds.
+                    LewyNazwa.Text="";
+                    OdświeżLewyPanel();
                 }
-                // The box is cleared only after creation succeeds.
-                LewyNazwa.Text="";
-                OdświeżLewyPanel();
-            }
-            if (prawaNazwa != "") {
-                if( utworzKatalog) {
-                    await destFolder.CreateFolderAsync(prawaNazwa);
-                } else {
-                    await destFolder.CreateFileAsync(prawaNazwa);
+                if (prawaNazwa != "") {
+                    if( utworzKatalog) {
+                        await destFolder.CreateFolderAsync(prawaNazwa);
+                    } else {
+                        await destFolder.CreateFileAsync(prawaNazwa);
+                    }
+                    PrawyNazwa.Text="";
+                    OdświeżPrawyPanel();
                 }
-                PrawyNazwa.Text="";
-                OdświeżPrawyPanel();
+            } catch (Exception ex) {
+                await new MessageDialog(ex.Message).ShowAsync();
             }
         }
 
@@ -122,8 +126,8 @@ namespace MenedżerDokumentów {
             var sourceFolder = folders[LewyComboBox.SelectedIndex];
             var destFolder = folders[PrawyComboBox.SelectedIndex];
             // Copy and move always go from the left library to the right one, so the two panes
-            // must show different libraries.
-            if (sourceFolder.Path == destFolder.Path) {
+            // must show different libraries. A library's Path is empty, so they differ by name.
+            if (sourceFolder.Name == destFolder.Name) {
                 await new MessageDialog("Foldery w obu panelach muszą się różnić").ShowAsync();
                 return;
             }
@@ -136,15 +140,19 @@ namespace MenedżerDokumentów {
                 return;
             }
             var fileToCopy = fileList[LewyPanel.SelectedIndex - folderList.Count];
-            if (usunKopiowanyPlik) {
-                // A move also removes the file from the left library, so both panels are
-                // refreshed; a copy refreshes only the right one.
-                await fileToCopy.MoveAsync(destFolder);
-                OdświeżLewyPanel();
-            } else {
-                await fileToCopy.CopyAsync(destFolder);
+            try {
+                if (usunKopiowanyPlik) {
+                    // A move also removes the file from the left library, so both panels are
+                    // refreshed; a copy refreshes only the right one.
+                    await fileToCopy.MoveAsync(destFolder);
+                    OdświeżLewyPanel();
+                } else {
+                    await fileToCopy.CopyAsync(destFolder);
+                }
+                OdświeżPrawyPanel();
+            } catch (Exception ex) {
+                await new MessageDialog(ex.Message).ShowAsync();
             }
-            OdświeżPrawyPanel();
         }
         private async void Kopiuj_Click(object sender, RoutedEventArgs e) {
            KopiujPlik();

@@ -52,15 +52,13 @@ namespace Windows.UI.Xaml.Input {
     public sealed class KeyRoutedEventArgs : RoutedEventArgs {
         public VirtualKey Key { get; internal set; }
     }
-    public delegate void KeyEventHandler(object sender, KeyRoutedEventArgs e);
 }
 
 namespace Windows.UI.Xaml {
     public class RoutedEventArgs { }
-    public delegate void RoutedEventHandler(object sender, RoutedEventArgs e);
 
     public class UIElement {
-        public event KeyEventHandler KeyDown;
+        public event EventHandler<KeyRoutedEventArgs> KeyDown;
         internal void OnKeyDown(KeyRoutedEventArgs e) {
             KeyDown?.Invoke(this, e);
         }
@@ -182,13 +180,12 @@ namespace Windows.UI.Xaml.Controls.Primitives {
             }
         }
 
-        public event SelectionChangedEventHandler SelectionChanged;
+        public event EventHandler<SelectionChangedEventArgs> SelectionChanged;
     }
 }
 
 namespace Windows.UI.Xaml.Controls {
     public sealed class SelectionChangedEventArgs : RoutedEventArgs { }
-    public delegate void SelectionChangedEventHandler(object sender, SelectionChangedEventArgs e);
 
     public sealed class ComboBox : Selector { }
     public sealed class ListView : Selector { }
@@ -198,7 +195,7 @@ namespace Windows.UI.Xaml.Controls {
     }
 
     public sealed class Button : FrameworkElement {
-        public event RoutedEventHandler Click;
+        public event EventHandler<RoutedEventArgs> Click;
         internal void OnClick() {
             Click?.Invoke(this, new RoutedEventArgs());
         }

@@ -59,11 +59,11 @@ namespace MenedżerDokumentów.Tests {
 
         [Fact]
         public void F4CreatesFilesFromTheNameBoxes() {
-            string output = Run("LewyNazwa raport.txt", "PrawyNazwa notatka.txt", "F4", "PrawyNazwa lista.txt", "F4");
+            string output = Run("LewyNazwa raport.txt", "PrawyNazwa notatka.txt", "F4", "PrawyNazwa lista.txt", "F4", "LewyNazwa raport.txt", "F4");
             Assert.Equal("raport.txt", Entries("Pictures"));
             Assert.Equal("lista.txt notatka.txt", Entries("Music"));
             Assert.Equal("PrawyPanel [-1]: lista.txt | notatka.txt", Last(output, "PrawyPanel"));
-            Assert.Equal("LewyNazwa: ", Last(output, "LewyNazwa"));
+            Assert.Equal("LewyNazwa: raport.txt", Last(output, "LewyNazwa"));
             Assert.Equal("PrawyNazwa: ", Last(output, "PrawyNazwa"));
         }
 
@@ -81,7 +81,7 @@ namespace MenedżerDokumentów.Tests {
             Run("F5", "LewyPanel 0", "F5");
             Assert.Equal("", Entries("Music"));
 
-            string output = Run("LewyPanel 1", "F5");
+            string output = Run("LewyPanel 1", "F5", "F5");
             Assert.Equal("a.jpg", Entries("Music"));
             Assert.Equal("Wakacje a.jpg", Entries("Pictures"));
             Assert.Equal("PrawyPanel [-1]: a.jpg", Last(output, "PrawyPanel"));
