@@ -62,7 +62,7 @@ namespace MenedżerDokumentów {
         private async void OdświeżPanel(ListView panel, ComboBox cb) {
             var folders = GetFolders();
             var activeFolder = folders[cb.SelectedIndex];
-            var items = (await activeFolder.GetItemsAsync());
+            var items = await activeFolder.GetItemsAsync();
             panel.Items.Clear();
             foreach (var item in items) {
                 if(item is StorageFolder) {
