@@ -154,7 +154,7 @@ namespace MenedżerDokumentów {
                 await new MessageDialog(ex.Message).ShowAsync();
             }
         }
-        private async void Kopiuj_Click(object sender, RoutedEventArgs e) {
+        private void Kopiuj_Click(object sender, RoutedEventArgs e) {
            KopiujPlik();
         }
 
